@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class SaveObject
+{
+    [SerializeField]
+    public MonoBehaviour objectReference;
+
+    public string uniqueId = string.Empty;
+}
