@@ -151,7 +151,7 @@ public class Achievements : MonoBehaviour, ISavableObject
 	
 	public void newGame ()
 	{
-		Guid createEmpty = new Guid ();
+		Guid createEmpty = Guid.NewGuid ();
 		_actualPlayThroughID = createEmpty;
 		
 		_superRetroCheck = true;

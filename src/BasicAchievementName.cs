@@ -1,0 +1,8 @@
+public enum BasicAchievementName
+{
+	achvm_tutorial,
+	achvm_spiderlair,
+	achvm_bugcity,
+	achvm_secretlab,
+	achvm_rocketroom
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// A camera transition that the GUI camera plays between its states.
+public class Cutscene : MonoBehaviour
+{
+}

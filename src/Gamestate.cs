@@ -1,0 +1,5 @@
+public enum Gamestate
+{
+	INGAME,
+	SAVELOAD
+}

@@ -1,0 +1,8 @@
+public enum HighlightType
+{
+	NONE,
+	NORMAL,
+	SELECTED,
+	SELECTEDOUTOFRANGE,
+	HOTSPOTED
+}

@@ -1,0 +1,6 @@
+public interface IHighlighter
+{
+	void setHighlight (HighlightType inType);
+
+	HighlightType getHighlight ();
+}

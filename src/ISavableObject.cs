@@ -1,0 +1,8 @@
+public interface ISavableObject
+{
+	string guid { get; set; }
+
+	SaveData getSaveObject ();
+
+	void setLoadedData (SaveData loadedData);
+}
