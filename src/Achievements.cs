@@ -19,10 +19,10 @@ public class Achievements : MonoBehaviour, ISavableObject
 	private Guid _actualPlayThroughID = new Guid ("00000000-0000-0000-0000-000000000000");
 	private Guid _firstPlayThroughID = new Guid ("00000000-0000-0000-0000-000000000000");
 	private bool _speedRunDone = false;
-	private float _speedRunStartTime = 0;
+	private double _speedRunStartTime = 0;
 	private float _speedRunNeededTime = 3960;
 	private bool _arrivedOnAlcatraz = false;
-	private float _theRockStartTime = 0;
+	private double _theRockStartTime = 0;
 	private float _theRockNeededTime = 60;
 	
 	private bool _superRetroDone = false;
@@ -157,7 +157,7 @@ public class Achievements : MonoBehaviour, ISavableObject
 		_superRetroCheck = true;
 		
 		TimeSpan ts = DateTime.UtcNow - new DateTime (1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-		_speedRunStartTime = (float)ts.TotalSeconds;
+		_speedRunStartTime = (double)ts.TotalSeconds;
 	}
 	public void gameFinished ()
 	{
@@ -184,7 +184,7 @@ public class Achievements : MonoBehaviour, ISavableObject
 	public void theRockStarted ()
 	{
 		TimeSpan ts = DateTime.UtcNow - new DateTime (1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-		_theRockStartTime = (float)ts.TotalSeconds;
+		_theRockStartTime = (double)ts.TotalSeconds;
 	}
 	
 	public void theRockFinished ()
@@ -396,10 +396,10 @@ public class Achievements : MonoBehaviour, ISavableObject
 		_firstPlayThroughID = new Guid ((string)loadedData.getData ("firstPlayID"));
 		
 		_speedRunDone = (bool)loadedData.getData ("speedDone");
-		_speedRunStartTime = (float)loadedData.getData ("speedStartTime");
+		_speedRunStartTime = (double)loadedData.getData ("speedStartTime");
 		
 		_arrivedOnAlcatraz = (bool)loadedData.getData ("alcDone");
-		_theRockStartTime = (float)loadedData.getData ("alcStartTime");
+		_theRockStartTime = (double)loadedData.getData ("alcStartTime");
 		
 		_superRetroCheck = false;
 		_cleanedUpDone = (bool)loadedData.getData ("cleanUpDone");
