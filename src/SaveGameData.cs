@@ -411,6 +411,7 @@ public class SaveGameData : MonoBehaviour
     {
         try
         {
+            Directory.CreateDirectory(Path.GetDirectoryName(newPath));
             Directory.Move(oldPath, newPath);
         }
         catch (Exception)
