@@ -100,6 +100,8 @@ namespace UnityEngine
 	public class GameObject : Object
 	{
 		internal List<Component> components = new List<Component> ();
+		// components added while the object was inactive wake when it is activated, as in Unity
+		private List<Component> asleep = new List<Component> ();
 		private bool _active = true;
 		public Transform transform;
 		public int layer = 0;
@@ -121,6 +123,19 @@ namespace UnityEngine
 		public void SetActive (bool value)
 		{
 			_active = value;
+			foreach (Component c in asleep.ToArray ()) {
+				wake (c);
+			}
+		}
+
+		private void wake (Component c)
+		{
+			asleep.Remove (c);
+			if (activeInHierarchy) {
+				Engine.send (c, "Awake");
+			} else {
+				asleep.Add (c);
+			}
 		}
 
 		public T AddComponent<T> () where T : Component, new()
@@ -128,7 +143,7 @@ namespace UnityEngine
 			T c = new T ();
 			c.gameObject = this;
 			components.Add (c);
-			Engine.send (c, "Awake");
+			wake (c);
 			return c;
 		}
 
@@ -175,7 +190,7 @@ namespace UnityEngine
 				child.gameObject.clone (copy.transform);
 			}
 			foreach (Component cc in copy.components.Skip (1)) {
-				Engine.send (cc, "Awake");
+				copy.wake (cc);
 			}
 			return copy;
 		}
