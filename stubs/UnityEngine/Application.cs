@@ -53,7 +53,6 @@ namespace UnityEngine
 	{
 		public static int width = 800;
 		public static int height = 600;
-		public static bool fullScreen = false;
 
 		// the stand-in display and its modes
 		public static Resolution currentResolution { get { return new Resolution { width = 1920, height = 1080 }; } }
@@ -69,7 +68,6 @@ namespace UnityEngine
 		{
 			width = w;
 			height = h;
-			fullScreen = fullscreen;
 		}
 	}
 

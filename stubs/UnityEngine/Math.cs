@@ -15,16 +15,6 @@ namespace UnityEngine
 		}
 
 		public static Vector2 zero { get { return new Vector2 (0, 0); } }
-
-		public static implicit operator Vector2 (Vector3 v)
-		{
-			return new Vector2 (v.x, v.y);
-		}
-
-		public override string ToString ()
-		{
-			return "(" + x + ", " + y + ")";
-		}
 	}
 
 	public struct Vector3

@@ -112,8 +112,7 @@ namespace UnityEngine
 
 	public enum TextureFormat
 	{
-		RGB24,
-		RGBA32
+		RGB24
 	}
 
 	public class Texture : Object
