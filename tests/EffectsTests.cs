@@ -142,6 +142,10 @@ public class EffectsTests : SceneTest
 		tk2dSprite token = find<tk2dSprite> ("Token(Clone)");
 		Assert.Equal ("Box", token.transform.parent.name);
 		Assert.Equal (0.3f, token.transform.position.y, 4);
+		Transform mount = new GameObject ("Mount").transform;
+		mount.position = new Vector3 (2, 2, 0);
+		new GameHighlighter (new GameObject ("Other"), mount);
+		Assert.Equal (2, mount.GetChild (0).position.y);
 		highlighter.setHighlight (HighlightType.SELECTED);
 		frames (15);
 		Assert.InRange (token.color.a, 1f, 1.1f);
