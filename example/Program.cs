@@ -43,23 +43,18 @@ public static class Program
 		Engine.reset ();
 	}
 
-	private static float number (string[] words, int i)
-	{
-		return float.Parse (words [i], System.Globalization.CultureInfo.InvariantCulture);
-	}
-
 	// runs the frame (or frames) of one command
 	private static bool command (string[] words)
 	{
 		string rest = string.Join (" ", words.Skip (1));
 		switch (words [0]) {
 		case "mouse":
-			Engine.moveMouse (number (words, 1), number (words, 2));
+			Engine.moveMouse (Scenes.number (words [1]), Scenes.number (words [2]));
 			Engine.frame ();
 			break;
 		case "click":
 			if (words.Length == 3) {
-				Engine.moveMouse (number (words, 1), number (words, 2));
+				Engine.moveMouse (Scenes.number (words [1]), Scenes.number (words [2]));
 			}
 			Engine.frame (true);
 			break;
@@ -72,10 +67,10 @@ public static class Program
 			Engine.frame (false, words [0] == "hold" ? rest : null);
 			break;
 		case "scroll":
-			Engine.frame (false, null, number (words, 1));
+			Engine.frame (false, null, Scenes.number (words [1]));
 			break;
 		case "frames":
-			for (int i = 0; i < (int)number (words, 1) && !Engine.quit; i++) {
+			for (int i = 0; i < (int)Scenes.number (words [1]) && !Engine.quit; i++) {
 				Engine.frame ();
 			}
 			break;

@@ -125,13 +125,18 @@ public static class Scenes
 		zone.targetAngle = 20;
 	}
 
+	public static float number (string word)
+	{
+		return float.Parse (word, System.Globalization.CultureInfo.InvariantCulture);
+	}
+
 	// the game's menu, the player's movement and the host's trigger messages; false for an unknown command
 	public static bool gameCommand (string[] words)
 	{
 		string slot = words.Length > 1 ? words [1] : "slot0";
 		switch (words [0]) {
 		case "player":
-			Manager.player.transform.position = new Vector3 (float.Parse (words [1]), float.Parse (words [2]), float.Parse (words [3]));
+			Manager.player.transform.position = new Vector3 (number (words [1]), number (words [2]), number (words [3]));
 			break;
 		case "enter":
 		case "leave":

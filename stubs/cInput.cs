@@ -10,7 +10,6 @@ public static class cInput
 	// action, primary key, secondary key
 	private static List<string[]> inputs = new List<string[]> ();
 	private static List<string[]> defaults = new List<string[]> ();
-	private static Dictionary<string, string[]> axes = new Dictionary<string, string[]> ();
 	private static int changing = -1;
 	private static int changingSlot = 0;
 
@@ -30,7 +29,6 @@ public static class cInput
 	{
 		inputs.Clear ();
 		defaults.Clear ();
-		axes.Clear ();
 		changing = -1;
 		new GameObject ("cInput").AddComponent<Watcher> ();
 	}
@@ -43,9 +41,9 @@ public static class cInput
 		defaults.Add (new[] { action, primary, secondary });
 	}
 
+	// an axis is made of two actions' keys; the project reads no axis
 	public static void SetAxis (string axis, string negative, string positive)
 	{
-		axes [axis] = new[] { negative, positive };
 	}
 
 	public static int length { get { return inputs.Count; } }
