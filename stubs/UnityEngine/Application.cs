@@ -57,12 +57,10 @@ namespace UnityEngine
 		// the stand-in display and its modes
 		public static Resolution currentResolution { get { return new Resolution { width = 1920, height = 1080 }; } }
 
-		public static Resolution[] resolutions {
-			get {
-				return new[] { "640x480", "800x600", "1024x768", "1280x720", "1280x800", "1280x1024", "1366x768", "1600x900", "1680x1050", "1920x1080" }
-					.Select (m => new Resolution { width = int.Parse (m.Split ('x') [0]), height = int.Parse (m.Split ('x') [1]) }).ToArray ();
-			}
-		}
+		private static readonly Resolution[] modes = new[] { "640x480", "800x600", "1024x768", "1280x720", "1280x800", "1280x1024", "1366x768", "1600x900", "1680x1050", "1920x1080" }
+			.Select (m => new Resolution { width = int.Parse (m.Split ('x') [0]), height = int.Parse (m.Split ('x') [1]) }).ToArray ();
+
+		public static Resolution[] resolutions { get { return (Resolution[])modes.Clone (); } }
 
 		public static void SetResolution (int w, int h, bool fullscreen)
 		{
