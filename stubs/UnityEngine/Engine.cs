@@ -28,6 +28,7 @@ namespace UnityEngine
 		internal static List<GameObject> objects = new List<GameObject> ();
 		internal static List<KeyValuePair<MonoBehaviour, IEnumerator>> coroutines = new List<KeyValuePair<MonoBehaviour, IEnumerator>> ();
 		private static HashSet<Component> started = new HashSet<Component> ();
+		private static Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo> ();
 		private static Vector2 mouse = Vector2.zero;
 		internal static bool quitRequested = false;
 		// what Debug.Log printed since the run began, and what OnGUI drew in the last frame
@@ -142,16 +143,21 @@ namespace UnityEngine
 		// an exception is logged and the frame goes on, as in Unity
 		internal static void send (Component c, string method, object value = null)
 		{
-			for (Type t = c.GetType (); t != typeof(Component); t = t.BaseType) {
-				MethodInfo m = t.GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.FirstOrDefault (mi => mi.Name == method && mi.GetParameters ().Length == (value == null ? 0 : 1));
-				if (m != null) {
-					try {
-						m.Invoke (c, value == null ? null : new[] { value });
-					} catch (TargetInvocationException e) {
-						Debug.LogError (e.InnerException);
-					}
-					return;
+			int arity = value == null ? 0 : 1;
+			string key = c.GetType ().FullName + "." + method + "/" + arity;
+			MethodInfo m;
+			if (!messages.TryGetValue (key, out m)) {
+				for (Type t = c.GetType (); m == null && t != typeof(Component); t = t.BaseType) {
+					m = t.GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+						.FirstOrDefault (mi => mi.Name == method && mi.GetParameters ().Length == arity);
+				}
+				messages [key] = m;
+			}
+			if (m != null) {
+				try {
+					m.Invoke (c, value == null ? null : new[] { value });
+				} catch (TargetInvocationException e) {
+					Debug.LogError (e.InnerException);
 				}
 			}
 		}
