@@ -29,12 +29,10 @@ public abstract class SceneTest : IDisposable
 		return Engine.drawn.LastOrDefault (c => c.text == text);
 	}
 
-	// a click, and the next frame that shows what it changed
 	protected static void click (float x, float y)
 	{
 		Engine.moveMouse (x, y);
 		Engine.frame (true);
-		Engine.frame ();
 	}
 
 	protected static void click (string text)

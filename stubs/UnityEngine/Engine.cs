@@ -1,8 +1,9 @@
 // The Unity stand-in's own frame driver: not Unity API. The host (example/, or a test) builds a scene,
 // sets the input for a frame and calls frame(); one call runs one frame as the Unity player would:
 // Start once for each component that has not started, then Update, LateUpdate, coroutine steps and
-// OnGUI. Only active objects and enabled components take part. Application.Quit ends the run after
-// the frame and sends OnApplicationQuit.
+// OnGUI (once more, for Repaint, after a mouse-up's or a scroll's pass). Only active objects and
+// enabled components take part. Application.Quit ends the run after the frame and sends
+// OnApplicationQuit.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -101,6 +102,11 @@ namespace UnityEngine
 				delta = new Vector2 (0, scroll)
 			});
 			each (live, "OnGUI");
+			if (mouseUp || scroll != 0) {
+				drawn.Clear ();
+				GUI.beginFrame (new Event { type = EventType.Repaint, mousePosition = mouse });
+				each (live, "OnGUI");
+			}
 			Input.mouseUp = false;
 			Input.keyDown = null;
 			if (quitRequested && !quit) {
