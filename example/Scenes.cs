@@ -36,7 +36,7 @@ public static class Scenes
 	}
 
 	// the game: the managers, the cameras, the player Jim at (0, 0, 0) and a row of interaction
-	// objects at y = 1 whose chains are the Unlock* actions, plus the effects
+	// objects at y = 1 whose chains are the Unlock* actions, plus the effects and the input hints
 	public static void game ()
 	{
 		GameObject manager = new GameObject ("Manager");
@@ -123,6 +123,8 @@ public static class Scenes
 		CameraOffsetModifier zone = add<CameraOffsetModifier> ("CameraZone", new Vector3 (-4, 0, 0));
 		zone.targetOffset = new Vector3 (0, 3, -6);
 		zone.targetAngle = 20;
+		add<InputActiveFilter> ("KeyboardHints", Vector3.zero);
+		add<InputActiveFilter> ("GamepadHints", Vector3.zero).activeOnGamepadInput = true;
 	}
 
 	public static float number (string word)
@@ -197,6 +199,7 @@ public static class Scenes
 			+ ", focus " + (perception.focusInteraction == null ? "none" : perception.focusInteraction.name + (perception.focusInRange ? " (in range)" : " (out of range)"))
 			+ ", highlighted [" + string.Join (", ", GameObject.FindObjectsOfType<InteractionObject> ().Where (io => io.gameObject.layer == highlight).Select (io => io.name)) + "]"
 			+ ", hotspot markers " + GameObject.FindObjectsOfType<Transform> ().Count (t => t.name == "HotspotMarker(Clone)")
-			+ ", lamp " + GameObject.FindObjectsOfType<Light> () [0].intensity.ToString ("0.00");
+			+ ", lamp " + GameObject.FindObjectsOfType<Light> () [0].intensity.ToString ("0.00")
+			+ ", hints " + string.Join (", ", GameObject.FindObjectsOfType<InputActiveFilter> ().Select (f => f.name));
 	}
 }

@@ -156,17 +156,12 @@ public class PlayerTests : SceneTest
 	{
 		PlayerPrefs.SetString ("inputConfig", "Keyboard: Show Hotspot|H|");
 		start ();
-		GameObject pad = new GameObject ("PadHint"), keys = new GameObject ("KeyHint");
-		pad.AddComponent<InputActiveFilter> ().activeOnGamepadInput = true;
-		keys.AddComponent<InputActiveFilter> ();
 		Engine.holdKey ("H", true);
 		Engine.frame ();
 		Assert.Equal ("Mouse0", cInput.GetText (0, 1));
 		Assert.True (perception.hotspot);
-		Assert.False (pad.activeSelf);
-		Assert.True (keys.activeSelf);
+		Assert.EndsWith (", hints KeyboardHints", Scenes.status ());
 		Manager.settings.controllerEnabled = true;
-		Assert.True (pad.activeSelf);
-		Assert.False (keys.activeSelf);
+		Assert.EndsWith (", hints GamepadHints", Scenes.status ());
 	}
 }
