@@ -116,7 +116,8 @@ public static class Scenes
 			new SaveObject { objectReference = playthrough, uniqueId = playthrough.guid }
 		});
 
-		add<Light> ("Lamp", new Vector3 (0, 4, 2)).gameObject.AddComponent<CtrlPulsingLight> ();
+		Light lamp = add<Light> ("Lamp", new Vector3 (0, 4, 2));
+		lamp.gameObject.AddComponent<CtrlPulsingLight> ()._light = lamp;
 		add<HighlightRotator> ("Arrow", new Vector3 (0, 3, 0));
 		CtrlActionChainTimed ambience = add<CtrlActionChainTimed> ("Ambience", Vector3.zero);
 		ambience.actionChain = add<LoggedSequence> ("CricketChirp", Vector3.zero);

@@ -380,6 +380,17 @@ public class Achievements : MonoBehaviour, ISavableObject
 		saveData.addData ("sharpDone", _sharpJimDone);
 		saveData.addData ("pileDone", _pileEmUpDone);
 		
+		saveData.addData ("retroDone", _superRetroDone);
+		saveData.addData ("bossDone", _likeABossDone);
+		saveData.addData ("wormsDone", _wormsCatchedDone);
+		saveData.addData ("angerDone", _angerManagementDone);
+		saveData.addData ("chinaDone", _chinaShopDone);
+		saveData.addData ("museumDone", _museumDone);
+		saveData.addData ("rubberDone", _rubberneckDone);
+		saveData.addData ("caveDone", _caveExplorerDone);
+		saveData.addData ("walkDone", _walkingDone);
+		saveData.addData ("stepCount", _stepCount);
+		
 		return saveData;
 	}
 	
@@ -407,5 +418,16 @@ public class Achievements : MonoBehaviour, ISavableObject
 		_noAdditivesDone = (bool)loadedData.getData ("noAddDone");
 		_sharpJimDone = (bool)loadedData.getData ("sharpDone");
 		_pileEmUpDone = (bool)loadedData.getData ("pileDone");
+		
+		_superRetroDone = (bool)loadedData.getData ("retroDone");
+		_likeABossDone = (bool)loadedData.getData ("bossDone");
+		_wormsCatchedDone = (bool)loadedData.getData ("wormsDone");
+		_angerManagementDone = (bool)loadedData.getData ("angerDone");
+		_chinaShopDone = (bool)loadedData.getData ("chinaDone");
+		_museumDone = (bool)loadedData.getData ("museumDone");
+		_rubberneckDone = (bool)loadedData.getData ("rubberDone");
+		_caveExplorerDone = (bool)loadedData.getData ("caveDone");
+		_walkingDone = (bool)loadedData.getData ("walkDone");
+		_stepCount = (int)loadedData.getData ("stepCount");
 	}
 }

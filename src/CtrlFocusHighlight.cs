@@ -105,7 +105,7 @@ public class CtrlFocusHighlight : CtrlBase
     {
         if (perception.highlightNormal.Contains(cachedInteraction))
         {
-            if (!perception.focusInRange || perception.focusInteraction == null)
+            if (!perception.focusInRange || perception.focusInteraction != cachedInteraction)
             {
                 perception.highlightNormal.Remove(cachedInteraction);
             }

@@ -20,13 +20,13 @@ public class CtrlPulsingLight : CtrlBase
 	{
 	    if (!flicker)
 	    {
-	        light.intensity = (pulseMin + Mathf.Sin(Time.time*pulseSpeed)*(pulseMax - pulseMin));
+	        _light.intensity = (pulseMin + Mathf.Sin(Time.time*pulseSpeed)*(pulseMax - pulseMin));
 	    }
 	    else
 	    {
             if (Random.Range(0, 1f) < Time.deltaTime*pulseSpeed)
             {
-                light.intensity = Random.Range(pulseMin, pulseMax);
+                _light.intensity = Random.Range(pulseMin, pulseMax);
             }
 	    }
 	}

@@ -77,8 +77,8 @@ public class InGameHighlighter : IHighlighter {
 						}catch{
 							Debug.LogError("Highlight Material Cache Error.");
 						}
+						b++;
 					}
-					b++;
 				}
 				i++;
 			}
@@ -97,8 +97,8 @@ public class InGameHighlighter : IHighlighter {
 						}catch{
 							Debug.LogError("Highlight Material Cache Error.");
 						}
+						b++;
 					}
-					b++;
 				}
 				i++;
 			}
@@ -117,9 +117,9 @@ public class InGameHighlighter : IHighlighter {
 						}catch{
 							Debug.LogError("Highlight Material Cache Error.");
 						}
+						b++;
 						
 					}
-					b++;
 				}
 				i++;
 			}
@@ -138,8 +138,8 @@ public class InGameHighlighter : IHighlighter {
 						}catch{
 							Debug.LogError("Highlight Material Cache Error.");
 						}
+						b++;
 					}
-					b++;
 				}
 				i++;
 			}

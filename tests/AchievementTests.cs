@@ -225,13 +225,15 @@ public class AchievementTests : SceneTest
 		record.theRockStarted ();
 		record.theRockFinished ();
 		Assert.True (record.getAlcatrazDone ());
+		record.setWormsDone (true);
 		SaveData saved = record.getSaveObject ();
 		record.newGame ();
 		record.gameFinished ();
 		Assert.True (record.getSecoundPlayThroughDone ());
+		record.setWormsDone (false);
 		record.setLoadedData (saved);
 		Assert.False (record.getSecoundPlayThroughDone ());
-		Assert.True (record.getAlcatrazDone ());
+		Assert.True (record.getAlcatrazDone () && record.getWormsDone ());
 		saved.addData ("speedDone", false);
 		saved.addData ("speedStartTime", (DateTime.UtcNow - new DateTime (1970, 1, 1)).TotalSeconds - 4000);
 		record.setLoadedData (saved);

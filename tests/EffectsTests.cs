@@ -66,13 +66,15 @@ public class EffectsTests : SceneTest
 	public void aPulsingLightFollowsTheSineOrFlickersWithinItsBounds ()
 	{
 		add<Manager> ("Manager");
-		CtrlPulsingLight pulse = add<Light> ("Lamp").gameObject.AddComponent<CtrlPulsingLight> ();
+		Light lamp = add<Light> ("Lamp");
+		CtrlPulsingLight pulse = add<CtrlPulsingLight> ("Pulse");
+		pulse._light = lamp;
 		frames (3);
-		Assert.Equal (0.5f + (float)Math.Sin (Time.time * 4) * 0.5f, pulse.light.intensity, 4);
+		Assert.Equal (0.5f + (float)Math.Sin (Time.time * 4) * 0.5f, lamp.intensity, 4);
 		pulse.flicker = true;
 		float[] seen = Enumerable.Range (0, 40).Select (i => {
 			Engine.frame ();
-			return pulse.light.intensity;
+			return lamp.intensity;
 		}).ToArray ();
 		Assert.All (seen, i => Assert.InRange (i, 0.5f, 1f));
 		Assert.True (seen.Distinct ().Count () > 2);
@@ -171,18 +173,18 @@ public class EffectsTests : SceneTest
 	{
 		Renderer outlined, plain;
 		GameObject go = box (out outlined, out plain);
-		outlined.materials = new[] { new Material (Shader.Find ("Diffuse")), new Material (Shader.Find ("Particles/Additive")) };
+		outlined.materials = new[] { new Material (Shader.Find ("Particles/Additive")), new Material (Shader.Find ("Diffuse")) };
 		InGameHighlighter highlighter = new InGameHighlighter (go);
 		highlighter.setHighlight (HighlightType.SELECTED);
-		Assert.Equal ("Toon/Lighted Outline", outlined.materials [0].shader.name);
-		Assert.Equal (0.8f, outlined.materials [0].GetColor ("_OutlineColor").a);
+		Assert.Equal ("Toon/Lighted Outline", outlined.materials [1].shader.name);
+		Assert.Equal (0.8f, outlined.materials [1].GetColor ("_OutlineColor").a);
 		Assert.Equal (0.02f, plain.materials [0].GetFloat ("_Outline"));
-		Assert.Equal ("Particles/Additive", outlined.materials [1].shader.name);
+		Assert.Equal ("Particles/Additive", outlined.materials [0].shader.name);
 		highlighter.setHighlight (HighlightType.HOTSPOTED);
-		Assert.Equal (0.4f, outlined.materials [0].GetColor ("_OutlineColor").a);
+		Assert.Equal (0.4f, outlined.materials [1].GetColor ("_OutlineColor").a);
 		highlighter.setHighlight (HighlightType.NONE);
-		Assert.Equal ("Diffuse", outlined.materials [0].shader.name);
-		Assert.False (outlined.materials [0].HasProperty ("_OutlineColor"));
+		Assert.Equal ("Diffuse", outlined.materials [1].shader.name);
+		Assert.False (outlined.materials [1].HasProperty ("_OutlineColor"));
 	}
 
 	[Fact]

@@ -103,6 +103,11 @@ public class PlayerTests : SceneTest
 		Assert.Equal (0, layer ("BugCity"));
 		Manager.resetGame ();
 		Assert.Empty (perception.highlightNormal);
+		find<CtrlInteractionDistance> ("Jim").spotLayer = 0;
+		Manager.player.transform.position = new Vector3 (-0.75f, 0, 0);
+		mouseOn ("SpiderWeb");
+		mouseOn ("TutorialSign");
+		Assert.Equal (new[] { "TutorialSign" }, perception.highlightNormal.Select (io => io.name));
 	}
 
 	[Fact]

@@ -65,9 +65,7 @@ namespace UnityEngine
 			set { gameObject.tag = value; }
 		}
 
-		// Unity's old shortcuts, still used by CtrlPulsingLight, GUICamera and SaveGameData
-		public Light light { get { return GetComponent<Light> (); } }
-
+		// Unity's old shortcut, still used by GUICamera and SaveGameData
 		public Camera camera { get { return GetComponent<Camera> (); } }
 
 		public T GetComponent<T> ()
