@@ -21,7 +21,7 @@ public abstract class ALauncher : MonoBehaviour
 	//Spacing between Elements
 	private int generalSpacing = 10;
 	//make tab-box overlay the content box
-	private int tabOffsetX = 3;
+	private int tabOffsetY = 3;
 	//show as Fullscreen
 	private bool fullscreen = false;
 	//the content-area
@@ -85,12 +85,12 @@ public abstract class ALauncher : MonoBehaviour
 
 			if (tabs [i].Equals (activeTab)) {
 				tabs [i].drawTitle (new Rect (15 + generalSpacing + i * (buttonSizeX + generalSpacing), 
-				                              headerHeight - buttonSizeY + tabOffsetX, 
+				                              headerHeight - buttonSizeY + tabOffsetY, 
 				                              buttonSizeX, 
 				                              buttonSizeY), true);
 			} else {
 				tabs [i].drawTitle (new Rect (15 + generalSpacing + i * (buttonSizeX + generalSpacing),
-				                              headerHeight - buttonSizeY + tabOffsetX, 
+				                              headerHeight - buttonSizeY + tabOffsetY, 
 				                              buttonSizeX, 
 				                              buttonSizeY), false);
 			}

@@ -250,7 +250,7 @@ public class Achievements : MonoBehaviour, ISavableObject
 		_museumDone = inDone;
 	}
 	
-	public bool setMuseumDone ()
+	public bool getMuseumDone ()
 	{
 		return _museumDone;
 	}

@@ -22,11 +22,11 @@ public abstract class Tracker : MonoBehaviour
 		unlock (true);
 	}
 	
-	public void unlock (bool firelChancedEvent)
+	public void unlock (bool fireChangedEvent)
 	{
 		_unlocked = true;
 		unlocked ();
-		if (firelChancedEvent) {
+		if (fireChangedEvent) {
 			eChanged (this);
 		}
 	}
