@@ -16,8 +16,8 @@ public class Achievements : MonoBehaviour, ISavableObject
 		get { return _guidintern; }
 		set { _guidintern = value; }
 	}
-	private Guid _actualPlayThroughID = new Guid ("00000000-0000-0000-0000-000000000000");
-	private Guid _firstPlayThroughID = new Guid ("00000000-0000-0000-0000-000000000000");
+	private Guid _actualPlayThroughID = Guid.Empty;
+	private Guid _firstPlayThroughID = Guid.Empty;
 	private bool _speedRunDone = false;
 	private double _speedRunStartTime = 0;
 	private float _speedRunNeededTime = 3960;
@@ -151,13 +151,12 @@ public class Achievements : MonoBehaviour, ISavableObject
 	
 	public void newGame ()
 	{
-		Guid createEmpty = Guid.NewGuid ();
-		_actualPlayThroughID = createEmpty;
+		_actualPlayThroughID = Guid.NewGuid ();
 		
 		_superRetroCheck = true;
 		
 		TimeSpan ts = DateTime.UtcNow - new DateTime (1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-		_speedRunStartTime = (double)ts.TotalSeconds;
+		_speedRunStartTime = ts.TotalSeconds;
 	}
 	public void gameFinished ()
 	{
@@ -184,7 +183,7 @@ public class Achievements : MonoBehaviour, ISavableObject
 	public void theRockStarted ()
 	{
 		TimeSpan ts = DateTime.UtcNow - new DateTime (1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-		_theRockStartTime = (double)ts.TotalSeconds;
+		_theRockStartTime = ts.TotalSeconds;
 	}
 	
 	public void theRockFinished ()

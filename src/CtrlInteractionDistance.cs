@@ -25,7 +25,7 @@ public class CtrlInteractionDistance : CtrlBase
 
     public override void ticked()
     {
-        Collider[] hitColliders = Physics.OverlapSphere(playerTransform.position, range, (int)spotLayer);
+        Collider[] hitColliders = Physics.OverlapSphere(playerTransform.position, range, spotLayer);
 
         foreach (Collider col in hitColliders)
         {

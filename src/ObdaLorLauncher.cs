@@ -93,7 +93,7 @@ public class ObdaLorLauncher:ALauncher
 		foreach( string key in keyList ){
 			if(PlayerPrefs.HasKey(key)){
 				if(configData[key].GetType().Equals(typeof(int))){
-					configData[key] = PlayerPrefs.GetInt(key.ToString());
+					configData[key] = PlayerPrefs.GetInt(key);
 				}else if(configData[key].GetType().Equals(typeof(string))){
 					configData[key] = PlayerPrefs.GetString(key);
 				}else if(configData[key].GetType().Equals(typeof(bool))){

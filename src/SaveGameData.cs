@@ -10,7 +10,7 @@ using UnityEngine;
 
 public class SaveGameData : MonoBehaviour
 {
-    private List<SaveObjectIndexer> indexerList = new System.Collections.Generic.List<SaveObjectIndexer>();
+    private List<SaveObjectIndexer> indexerList = new List<SaveObjectIndexer>();
 
     private string saveDir = string.Empty;
 
@@ -168,7 +168,7 @@ public class SaveGameData : MonoBehaviour
             writer.Close();
             Manager.logger.info("Serializing done. Saving screenshot...");
 
-            File.SetCreationTime(savePath, System.DateTime.Now);
+            File.SetCreationTime(savePath, DateTime.Now);
 
             saveScreenShot(saveDir + "/" + inSlot + ".png");
         }
